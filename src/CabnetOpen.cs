@@ -1,0 +1,48 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A left click opens the "Cabnet" object in view within MaxDistance, then shuts it after one
+/// second.
+/// </summary>
+public class CabnetOpen : MonoBehaviour
+{
+    public Transform PlayerCamera;
+
+    public float MaxDistance = 10;
+
+    private Animator anim;
+
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            Pressed();
+        }
+    }
+
+    void Pressed()
+    {
+        RaycastHit hit;
+        if (Physics.Raycast(PlayerCamera.transform.position, PlayerCamera.transform.forward, out hit, MaxDistance))
+        {
+            Transform objectHit = hit.transform;
+            if (objectHit.tag == "Cabnet")
+            {
+                // Stores the latest Animator. Every pending CloseWait shuts that one.
+                anim = objectHit.GetComponentInParent<Animator>();
+                anim.SetBool("Opened", true);
+
+                StartCoroutine("CloseWait");
+            }
+        }
+    }
+
+    IEnumerator CloseWait()
+    {
+        yield return new WaitForSeconds(1f);
+
+        anim.SetBool("Opened", false);
+    }
+}
