@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on an empty world, as a fresh game would, builds its scene's objects in code
+/// and runs frames of 0.02 s on the stand-in. loads records every scene that is loaded.
+/// </summary>
+public abstract class SceneTest
+{
+    protected readonly List<int> loads = new List<int>();
+
+    protected SceneTest()
+    {
+        PlayerLoop.Reset();
+        foreach (Type type in new[] { typeof(DifficultyMenu), typeof(inGameTime) })
+        {
+            type.GetField("difficulty", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        }
+        SceneManager.sceneLoaded += (scene, mode) => loads.Add(scene.buildIndex);
+    }
+
+    protected static GameObject Make(string name, float x = 0f, float y = 0f, float z = 0f, Transform parent = null)
+    {
+        GameObject gameObject = new GameObject(name);
+        gameObject.transform.position = new Vector3(x, y, z);
+        gameObject.transform.SetParent(parent);
+        return gameObject;
+    }
+
+    protected static T Add<T>(string name = "Object") where T : Component, new()
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    /// <summary>
+    /// A cube of the given size on a layer; zones are triggers, walls and player boxes are not.
+    /// </summary>
+    protected static GameObject Box(float x, float y, float z, float size, int layer = 0, string tag = "Untagged", bool trigger = false, Transform parent = null)
+    {
+        GameObject gameObject = Make(tag, x, y, z, parent);
+        gameObject.layer = layer;
+        gameObject.tag = tag;
+        BoxCollider box = gameObject.AddComponent<BoxCollider>();
+        box.size = new Vector3(size, size, size);
+        box.isTrigger = trigger;
+        return gameObject;
+    }
+
+    protected static void RunUntil(Func<bool> done, float seconds = 120f)
+    {
+        float end = Time.time + seconds;
+        while (!done())
+        {
+            Assert.True(Time.time < end, "not reached in time");
+            PlayerLoop.Frame(0.02f);
+        }
+    }
+
+    /// <summary>
+    /// A catch: the jumpscare camera on, the Animator's bool set, and scene 0 after 8 s.
+    /// </summary>
+    protected void AssertCaught(GameObject camera, Animator animator, string jumpscare)
+    {
+        Assert.True(camera.activeSelf);
+        Assert.True(animator.GetBool(jumpscare));
+        PlayerLoop.Run(7.9f);
+        Assert.Empty(loads);
+        PlayerLoop.Run(0.2f);
+        Assert.Equal(new[] { 0 }, loads);
+    }
+}
