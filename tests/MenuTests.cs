@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
@@ -16,18 +15,7 @@ public class MenuTests : SceneTest
         MainMenu menu = Add<MainMenu>();
         bool quit = false;
         Application.quitting += () => quit = true;
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            menu.QuitGame();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Equal("QUIT", log.ToString().Trim());
+        Assert.Equal("QUIT", Output(menu.QuitGame).Trim());
         Assert.True(quit);
 
         menu.PlayGame();

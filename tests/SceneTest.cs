@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -50,6 +51,25 @@ public abstract class SceneTest
         box.size = new Vector3(size, size, size);
         box.isTrigger = trigger;
         return gameObject;
+    }
+
+    /// <summary>
+    /// What the run writes to standard output, Debug.Log included.
+    /// </summary>
+    protected static string Output(Action run)
+    {
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
     protected static void RunUntil(Func<bool> done, float seconds = 120f)
