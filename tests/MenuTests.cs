@@ -49,8 +49,7 @@ public class MenuTests : SceneTest
         SceneManager.LoadScene(1);
         PlayerLoop.Frame(0.02f);
         DifficultyMenu night = Add<DifficultyMenu>();
-        night.HardObject = Make("HardObject");
-        night.HardObject.SetActive(false);
+        night.HardObject = Hidden("HardObject");
         PlayerLoop.Frame(0.02f);
         Assert.True(night.HardObject.activeSelf);
     }
@@ -84,8 +83,7 @@ public class MenuTests : SceneTest
     {
         IntroCutscene cutscene = Add<IntroCutscene>();
         cutscene.CutsceneManager = Make("CutsceneManager");
-        cutscene.SoundJumpscare = Make("SoundJumpscare");
-        cutscene.SoundJumpscare.SetActive(false);
+        cutscene.SoundJumpscare = Hidden("SoundJumpscare");
         Animator lookAround = Add<Animator>("LookAround");
         cutscene.LookAroundTransform = lookAround.transform;
         PlayerLoop.Run(1f);

@@ -103,8 +103,7 @@ public class PlayerTests : SceneTest
     {
         DoorOpen script = Add<DoorOpen>();
         script.PlayerCamera = Make("Camera").transform;
-        script.doorCreak = Make("Creak");
-        script.doorCreak.SetActive(false);
+        script.doorCreak = Hidden("Creak");
         Animator door = Door(10f, "Door");
         PlayerLoop.PressMouseButton(0);
         PlayerLoop.Frame(0.02f);
@@ -127,8 +126,7 @@ public class PlayerTests : SceneTest
     {
         DoorOpen script = Add<DoorOpen>();
         script.PlayerCamera = Make("Camera").transform;
-        script.doorCreak = Make("Creak");
-        script.doorCreak.SetActive(false);
+        script.doorCreak = Hidden("Creak");
         Animator door = Door(distance, tag);
         PlayerLoop.PressMouseButton(0);
         PlayerLoop.Frame(0.02f);
@@ -170,8 +168,7 @@ public class PlayerTests : SceneTest
         GameObject[] hidden = new GameObject[9];
         for (int i = 0; i < hidden.Length; i++)
         {
-            hidden[i] = Make("Threat" + i);
-            hidden[i].SetActive(false);
+            hidden[i] = Hidden("Threat" + i);
         }
         (time.Patrol, time.Hunter, time.Ventor, time.Ambush, time.Window) = (hidden[0], hidden[1], hidden[2], hidden[3], hidden[4]);
         (time.Contain, time.Shadow, time.Lights, time.SurviveText) = (hidden[5], hidden[6], hidden[7], hidden[8]);

@@ -34,6 +34,27 @@ public abstract class SceneTest
         return gameObject;
     }
 
+    protected static GameObject Hidden(string name)
+    {
+        GameObject gameObject = new GameObject(name);
+        gameObject.SetActive(false);
+        return gameObject;
+    }
+
+    /// <summary>
+    /// Gives each named GameObject or Transform field of the script an object of that name, the
+    /// n-th at x = spacing * n.
+    /// </summary>
+    protected static void Wire(MonoBehaviour script, float spacing, params string[] fields)
+    {
+        for (int i = 0; i < fields.Length; i++)
+        {
+            FieldInfo field = script.GetType().GetField(fields[i]);
+            GameObject gameObject = Make(fields[i], spacing * i);
+            field.SetValue(script, field.FieldType == typeof(Transform) ? gameObject.transform : gameObject);
+        }
+    }
+
     protected static T Add<T>(string name = "Object") where T : Component, new()
     {
         return new GameObject(name).AddComponent<T>();
