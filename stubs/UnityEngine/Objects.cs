@@ -157,13 +157,14 @@ namespace UnityEngine
         internal bool started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
+        MethodInfo Method(string methodName)
+        {
+            return GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, System.Type.EmptyTypes);
+        }
+
         internal void Call(string methodName)
         {
-            MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, System.Type.EmptyTypes);
-            if (method != null)
-            {
-                method.Invoke(this, null);
-            }
+            Method(methodName)?.Invoke(this, null);
         }
 
         /// <summary>
@@ -171,8 +172,7 @@ namespace UnityEngine
         /// </summary>
         public void StartCoroutine(string methodName)
         {
-            MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, System.Type.EmptyTypes);
-            Coroutine coroutine = new Coroutine(methodName, (IEnumerator)method.Invoke(this, null));
+            Coroutine coroutine = new Coroutine(methodName, (IEnumerator)Method(methodName).Invoke(this, null));
             coroutines.Add(coroutine);
             coroutine.Step(this);
         }
@@ -215,8 +215,7 @@ namespace UnityEngine
                 Stop(owner);
                 return;
             }
-            WaitForSeconds wait = body.Current as WaitForSeconds;
-            due = PlayerLoop.now + (wait == null ? 0f : wait.seconds);
+            due = PlayerLoop.now + ((WaitForSeconds)body.Current).seconds;
         }
     }
 }
