@@ -101,8 +101,9 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                float[] lo = { box.min.x, box.min.y, box.min.z };
-                float[] hi = { box.max.x, box.max.y, box.max.z };
+                Vector3 min = box.min, max = box.max;
+                float[] lo = { min.x, min.y, min.z };
+                float[] hi = { max.x, max.y, max.z };
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
                 bool inside = true;
                 for (int i = 0; i < 3; i++)
