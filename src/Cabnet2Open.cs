@@ -30,8 +30,7 @@ public class Cabnet2Open : MonoBehaviour
             Transform objectHit = hit.transform;
             if (objectHit.tag == "Cabnet2")
             {
-                // The Animator is on a parent of the hit collider. The last cabinet opened is the
-                // one CloseWait shuts.
+                // The Animator is on a parent of the hit collider.
                 anim = objectHit.GetComponentInParent<Animator>();
                 anim.SetBool("Opened", true);
 
@@ -42,9 +41,9 @@ public class Cabnet2Open : MonoBehaviour
 
     IEnumerator CloseWait()
     {
+        Animator opened = anim;
         yield return new WaitForSeconds(1f);
 
-        // This closes whichever cabinet anim points at now, which may be a newer one.
-        anim.SetBool("Opened", false);
+        opened.SetBool("Opened", false);
     }
 }

@@ -30,7 +30,6 @@ public class CabnetOpen : MonoBehaviour
             Transform objectHit = hit.transform;
             if (objectHit.tag == "Cabnet")
             {
-                // Stores the latest Animator. Every pending CloseWait shuts that one.
                 anim = objectHit.GetComponentInParent<Animator>();
                 anim.SetBool("Opened", true);
 
@@ -41,8 +40,9 @@ public class CabnetOpen : MonoBehaviour
 
     IEnumerator CloseWait()
     {
+        Animator opened = anim;
         yield return new WaitForSeconds(1f);
 
-        anim.SetBool("Opened", false);
+        opened.SetBool("Opened", false);
     }
 }

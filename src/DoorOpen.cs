@@ -43,9 +43,10 @@ public class DoorOpen : MonoBehaviour
 
     IEnumerator CloseWait()
     {
+        Animator opened = anim;
         yield return new WaitForSeconds(1f);
 
-        anim.SetBool("Opened", false);
+        opened.SetBool("Opened", false);
     }
 
     IEnumerator SoundReset()

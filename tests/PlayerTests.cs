@@ -150,6 +150,31 @@ public class PlayerTests : SceneTest
         Assert.False(cabinet.GetBool("Opened") || cabinet2.GetBool("Opened"));
     }
 
+    [Theory]
+    [InlineData("Door")]
+    [InlineData("Cabnet")]
+    [InlineData("Cabnet2")]
+    public void EachClickShutsWhatItOpened(string tag)
+    {
+        MonoBehaviour script = tag == "Door" ? Add<DoorOpen>() : tag == "Cabnet" ? Add<CabnetOpen>() : Add<Cabnet2Open>();
+        GameObject camera = Make("Camera");
+        script.GetType().GetField("PlayerCamera").SetValue(script, camera.transform);
+        script.GetType().GetField("doorCreak")?.SetValue(script, Hidden("Creak"));
+        Animator first = Door(5f, tag);
+        Animator second = Door(5f, tag);
+        second.transform.position = new Vector3(10f, 0f, 5f);
+        PlayerLoop.PressMouseButton(0);
+        PlayerLoop.Frame(0.02f);
+        PlayerLoop.Run(0.28f);
+        camera.transform.position = new Vector3(10f, 0f, 0f);
+        PlayerLoop.PressMouseButton(0);
+        PlayerLoop.Run(0.72f);
+        Assert.False(first.GetBool("Opened"));
+        Assert.True(second.GetBool("Opened"));
+        PlayerLoop.Run(0.3f);
+        Assert.False(second.GetBool("Opened"));
+    }
+
     [Fact]
     public void RoomMaskFollowsThePlayer199UnitsBelow()
     {
