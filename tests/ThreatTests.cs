@@ -129,8 +129,10 @@ public class ThreatTests : SceneTest
         Assert.False(patrol.patrolfootsteps.activeSelf);
         PlayerLoop.Run(9.9f);
         Assert.True(patrol.patrolanimator.GetBool("IsIdle"));
+        Assert.False(patrol.rR2DoorA.GetBool("Opened"));
         RunUntil(() => !patrol.patrolanimator.GetBool("IsIdle"), 0.3f);
         Assert.True(patrol.patrolfootsteps.activeSelf);
+        Assert.True(patrol.rR2DoorA.GetBool("Opened"));
         RunUntil(() => patrol.patrolmovement == 7);
         Assert.True(Distance(patrol, patrol.pcp13) <= 3.5f);
     }

@@ -133,14 +133,28 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
+        Vector3? target;
+
         public Vector3 position
         {
             get { return transform.position; }
         }
 
+        /// <summary>
+        /// Keeps the target for the next physics step; of several calls before it, the last wins.
+        /// </summary>
         public void MovePosition(Vector3 position)
         {
-            transform.position = position;
+            target = position;
+        }
+
+        internal void Step()
+        {
+            if (target.HasValue)
+            {
+                transform.position = target.Value;
+                target = null;
+            }
         }
     }
 

@@ -11,11 +11,16 @@ namespace UnityEngine
         internal static double now;
 
         /// <summary>
-        /// One frame: Awake and Start where due, Updates, due coroutines, then one-frame input is
-        /// cleared, time moves on and a pending scene load happens.
+        /// One frame: the physics step moves bodies to their MovePosition targets, then Awake and
+        /// Start where due, Updates, due coroutines; then one-frame input is cleared, time moves on
+        /// and a pending scene load happens.
         /// </summary>
         public static void Frame(float length)
         {
+            foreach (GameObject gameObject in objects.ToArray())
+            {
+                gameObject.GetComponent<Rigidbody>()?.Step();
+            }
             List<MonoBehaviour> behaviours = Behaviours();
             foreach (MonoBehaviour behaviour in behaviours)
             {
