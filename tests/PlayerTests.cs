@@ -164,8 +164,7 @@ public class PlayerTests : SceneTest
         Animator second = Door(5f, tag);
         second.transform.position = new Vector3(10f, 0f, 5f);
         PlayerLoop.PressMouseButton(0);
-        PlayerLoop.Frame(0.02f);
-        PlayerLoop.Run(0.28f);
+        PlayerLoop.Run(0.3f);
         camera.transform.position = new Vector3(10f, 0f, 0f);
         PlayerLoop.PressMouseButton(0);
         PlayerLoop.Run(0.72f);
