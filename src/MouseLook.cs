@@ -8,6 +8,7 @@ public class MouseLook : MonoBehaviour
     public float mouseSensitivity = 2f;
     public Transform playerBody;
     float xRotation = 0f;
+    float pendingMouseX, pendingMouseY;
 
     bool update2cd;
 
@@ -17,6 +18,9 @@ public class MouseLook : MonoBehaviour
     }
     void Update()
     {
+        // Mouse movement is gathered every frame, and Update2 applies all of it when it runs.
+        pendingMouseX += Input.GetAxis("Mouse X") * mouseSensitivity;
+        pendingMouseY += Input.GetAxis("Mouse Y") * mouseSensitivity;
         if (update2cd == false)
         {
             StartCoroutine("Update2");
@@ -32,8 +36,10 @@ public class MouseLook : MonoBehaviour
 
         yield return new WaitForSeconds(.01f);
 
-        float mouseX = Input.GetAxis("Mouse X") * mouseSensitivity;
-        float mouseY = Input.GetAxis("Mouse Y") * mouseSensitivity;
+        float mouseX = pendingMouseX;
+        float mouseY = pendingMouseY;
+        pendingMouseX = 0f;
+        pendingMouseY = 0f;
         xRotation -= mouseY;
         // Clamping to ±90 stops the camera from looking past straight up or straight down.
         xRotation = Mathf.Clamp(xRotation, -90f, 90f);

@@ -77,7 +77,7 @@ public class PlayerTests : SceneTest
         GameObject body = Make("Body");
         MouseLook look = Make("Camera", 0f, 0f, 0f, body.transform).AddComponent<MouseLook>();
         look.playerBody = body.transform;
-        PlayerLoop.SetAxis("Mouse X", 45f);
+        PlayerLoop.SetAxis("Mouse X", 22.5f);
         PlayerLoop.SetAxis("Mouse Y", 100f);
         PlayerLoop.Run(0.04f);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
