@@ -31,10 +31,13 @@ public class ContainScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // isOutside is only ever set true here, so once the player is outside it stays true.
         if (Physics.CheckSphere(RoomCheck.position, 2f, outsideMask))
         {
             isOutside = true;
+        }
+        else
+        {
+            isOutside = false;
         }
 
         if (isOutside == true)

@@ -36,6 +36,9 @@ public class PatrolJumpscare : MonoBehaviour
 
         RaycastHit hit1;
 
+        // Only a ray that sees the player this frame sets these again.
+        CanBJumpscare = false;
+        CanFJumpscare = false;
         Vector3 fwd = PlayerCamera.position - PatrolHead.position;
         // The ray is cast toward the player camera for up to 200 units and stops at the first
         // collider, so a wall in between blocks sight.

@@ -163,11 +163,12 @@ public class ThreatTests : SceneTest
         sight.PatrolWhole = Make("Patrol");
         Animator animator = sight.PatrolWhole.AddComponent<Animator>();
         sight.JCamera = Hidden("JCamera");
+        PlayerLoop.Run(0.5f);
         if (wall)
         {
             Box(0f, 0f, 5f, 2f, tag: "Wall");
         }
-        PlayerLoop.Run(1.45f);
+        PlayerLoop.Run(0.95f);
         Assert.False(sight.JCamera.activeSelf);
         if (wall)
         {
@@ -318,6 +319,11 @@ public class ThreatTests : SceneTest
         contain.JCamera = Hidden("JCamera");
         contain.PLight = Make("PLight");
         PlayerLoop.Run(1f);
+        contain.RoomCheck.position = new Vector3(50f, 0f, 0f);
+        PlayerLoop.Frame(0.02f);
+        contain.RoomCheck.position = new Vector3(0f, 0f, 0f);
+        PlayerLoop.Run(1f);
+        Assert.False(contain.JCamera.activeSelf);
         contain.RoomCheck.position = new Vector3(50f, 0f, 0f);
         PlayerLoop.Run(0.68f);
         Assert.False(contain.JCamera.activeSelf);
