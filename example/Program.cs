@@ -57,7 +57,7 @@ public static class Program
                 // The player walks from the living room into the kitchen.
                 walked = true;
                 PlayerLoop.SetAxis("Vertical", 1f);
-                PlayerLoop.Run(0.04f);
+                PlayerLoop.Run(1.2f);
                 PlayerLoop.SetAxis("Vertical", 0f);
                 Console.WriteLine("the player walks into the kitchen");
             }

@@ -10,7 +10,7 @@ public class PlayerMovementScript : MonoBehaviour
 {
     public CharacterController controller;
 
-    public float speed = 12f;
+    public float speed = 0.3f;
     public float gravity = -0.1f;
 
     public Transform groundCheck;
@@ -66,8 +66,7 @@ public class PlayerMovementScript : MonoBehaviour
                     character.transform.localScale += scaleChangeDown;
                     cc = true;
                     // Speed is multiplied by raw axis input on each movement tick, with no frame
-                    // time. The starting value of 12 only applies until the first crawl toggle
-                    // replaces it.
+                    // time.
                     speed = 0.13f;
                     StopCoroutine("Cooldown");
                     // Restarting the coroutine makes cc block another toggle for 0.1s. Without it,

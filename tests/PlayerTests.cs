@@ -33,8 +33,9 @@ public class PlayerTests : SceneTest
         player.localRotation = Quaternion.Euler(0f, 90f, 0f);
         PlayerLoop.SetAxis("Vertical", 1f);
         PlayerLoop.SetAxis("Horizontal", 1f);
-        PlayerLoop.Run(0.1f);
-        Assert.True(player.position.x > 10f && player.position.z < -10f);
+        PlayerLoop.Run(0.2f);
+        Assert.Equal(1.5f, player.position.x, 3);
+        Assert.Equal(-1.5f, player.position.z, 3);
         Assert.True(animator.GetBool("IsMoving"));
         PlayerLoop.SetAxis("Vertical", 0f);
         PlayerLoop.SetAxis("Horizontal", 0f);
