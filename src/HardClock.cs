@@ -11,10 +11,10 @@ public class HardClock : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine("MediumClockWait");
+        StartCoroutine("HardClockWait");
     }
 
-    IEnumerator MediumClockWait()
+    IEnumerator HardClockWait()
     {
         yield return new WaitForSeconds(7f);
 
