@@ -223,11 +223,9 @@ public class PatrolScript : MonoBehaviour
                 // Sets the local rotation directly on every tick. The facing snaps to this yaw
                 // rather than turning smoothly. The 3-degree X tilt is kept the same on all legs.
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                // Copies the waypoint position into a new vector before moving toward it.
-                var pcp5v = new Vector3(pcp5.position.x, pcp5.position.y, pcp5.position.z);
                 // MoveTowards limits each tick's step to 0.25 units and never passes the target.
                 // The small 0.2 steps used on legs near doors slow the guard there.
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp5v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp5.position, 0.25f);
                 // MovePosition moves the rigidbody through the physics step rather than
                 // teleporting the transform. The distance test below reads patrolp's transform, so
                 // patrolp must move together with patrolrb.
@@ -240,8 +238,7 @@ public class PatrolScript : MonoBehaviour
             if (defpatrolmovement == 2)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                var pcp7v = new Vector3(pcp7.position.x, pcp7.position.y, pcp7.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp7v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp7.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp7.transform.position) <= 3f)
                 {
@@ -258,8 +255,7 @@ public class PatrolScript : MonoBehaviour
             if (defpatrolmovement == 3)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -10f, 0f);
-                var pcp8v = new Vector3(pcp8.position.x, pcp8.position.y, pcp8.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp8v, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp8.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp8.transform.position) <= 3f)
                 {
@@ -269,8 +265,7 @@ public class PatrolScript : MonoBehaviour
             if (defpatrolmovement == 4)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -55f, 0f);
-                var pcp9v = new Vector3(pcp9.position.x, pcp9.position.y, pcp9.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp9v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp9.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp9.transform.position) <= 3f)
                 {
@@ -280,8 +275,7 @@ public class PatrolScript : MonoBehaviour
             if (defpatrolmovement == 5)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp10v = new Vector3(pcp10.position.x, pcp10.position.y, pcp10.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp10v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp10.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp10.transform.position) <= 3f)
                 {
@@ -291,8 +285,7 @@ public class PatrolScript : MonoBehaviour
             if (defpatrolmovement == 6)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp11v = new Vector3(pcp11.position.x, pcp11.position.y, pcp11.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp11v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp11.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp11.transform.position) <= 3f)
                 {
@@ -302,8 +295,7 @@ public class PatrolScript : MonoBehaviour
             if (defpatrolmovement == 7)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp12v = new Vector3(pcp12.position.x, pcp12.position.y, pcp12.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp12v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp12.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp12.transform.position) <= 3f)
                 {
@@ -313,8 +305,7 @@ public class PatrolScript : MonoBehaviour
             if (defpatrolmovement == 8)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp13v = new Vector3(pcp13.position.x, pcp13.position.y, pcp13.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp13v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp13.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp13.transform.position) <= 3f)
                 {
@@ -359,8 +350,7 @@ public class PatrolScript : MonoBehaviour
             if (rdefpatrolmovement == 1)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                var pcp12v = new Vector3(pcp12.position.x, pcp12.position.y, pcp12.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp12v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp12.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp12.transform.position) <= 3f)
                 {
@@ -370,8 +360,7 @@ public class PatrolScript : MonoBehaviour
             if (rdefpatrolmovement == 2)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp11v = new Vector3(pcp11.position.x, pcp11.position.y, pcp11.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp11v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp11.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp11.transform.position) <= 3f)
                 {
@@ -381,8 +370,7 @@ public class PatrolScript : MonoBehaviour
             if (rdefpatrolmovement == 3)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                var pcp10v = new Vector3(pcp10.position.x, pcp10.position.y, pcp10.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp10v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp10.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp10.transform.position) <= 3f)
                 {
@@ -392,8 +380,7 @@ public class PatrolScript : MonoBehaviour
             if (rdefpatrolmovement == 4)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp9v = new Vector3(pcp9.position.x, pcp9.position.y, pcp9.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp9v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp9.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp9.transform.position) <= 3f)
                 {
@@ -403,8 +390,7 @@ public class PatrolScript : MonoBehaviour
             if (rdefpatrolmovement == 5)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 145f, 0f);
-                var pcp8v = new Vector3(pcp8.position.x, pcp8.position.y, pcp8.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp8v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp8.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp8.transform.position) <= 3f)
                 {
@@ -421,8 +407,7 @@ public class PatrolScript : MonoBehaviour
             if (rdefpatrolmovement == 6)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 190f, 0f);
-                var pcp7v = new Vector3(pcp7.position.x, pcp7.position.y, pcp7.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp7v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp7.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp7.transform.position) <= 3f)
                 {
@@ -432,8 +417,7 @@ public class PatrolScript : MonoBehaviour
             if (rdefpatrolmovement == 7)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp5v = new Vector3(pcp5.position.x, pcp5.position.y, pcp5.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp5v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp5.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp5.transform.position) <= 3f)
                 {
@@ -443,8 +427,7 @@ public class PatrolScript : MonoBehaviour
             if (rdefpatrolmovement == 8)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp3v = new Vector3(pcp3.position.x, pcp3.position.y, pcp3.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp3.transform.position) <= 3f)
                 {
@@ -488,8 +471,7 @@ public class PatrolScript : MonoBehaviour
             if (onepatrolmovement == 1)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp1v = new Vector3(pcp1.position.x, pcp1.position.y, pcp1.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp1v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp1.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp1.transform.position) <= 3f)
                 {
@@ -499,8 +481,7 @@ public class PatrolScript : MonoBehaviour
             if (onepatrolmovement == 2)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp2v = new Vector3(pcp2.position.x, pcp2.position.y, pcp2.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp2v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp2.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp2.transform.position) <= 3f)
                 {
@@ -517,8 +498,7 @@ public class PatrolScript : MonoBehaviour
             if (onepatrolmovement == 3)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp2bv = new Vector3(pcp2b.position.x, pcp2b.position.y, pcp2b.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp2bv, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp2b.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp2b.transform.position) <= 3f)
                 {
@@ -540,8 +520,7 @@ public class PatrolScript : MonoBehaviour
                 patrolanimator.SetBool("IsIdle", false);
                 patrolfootsteps.SetActive(true);
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp2v = new Vector3(pcp2.position.x, pcp2.position.y, pcp2.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp2v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp2.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp2.transform.position) <= 3f)
                 {
@@ -558,8 +537,7 @@ public class PatrolScript : MonoBehaviour
             if (onepatrolmovement == 6)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                var pcp3v = new Vector3(pcp3.position.x, pcp3.position.y, pcp3.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp3.transform.position) <= 3f)
                 {
@@ -575,8 +553,7 @@ public class PatrolScript : MonoBehaviour
             if (twopatrolmovement == 1)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp3v = new Vector3(pcp3.position.x, pcp3.position.y, pcp3.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp3.transform.position) <= 3f)
                 {
@@ -586,8 +563,7 @@ public class PatrolScript : MonoBehaviour
             if (twopatrolmovement == 2)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp4v = new Vector3(pcp4.position.x, pcp4.position.y, pcp4.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp4v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp4.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp4.transform.position) <= 3f)
                 {
@@ -602,8 +578,7 @@ public class PatrolScript : MonoBehaviour
             if (twopatrolmovement == 3)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp4bv = new Vector3(pcp4b.position.x, pcp4b.position.y, pcp4b.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp4bv, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp4b.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp4b.transform.position) <= 3f)
                 {
@@ -621,9 +596,8 @@ public class PatrolScript : MonoBehaviour
                 patrolanimator.SetBool("IsIdle", false);
                 patrolfootsteps.SetActive(true);
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp4v = new Vector3(pcp4.position.x, pcp4.position.y, pcp4.position.z);
                 // A slower 0.2 step on the way out through the doorway.
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp4v, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp4.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp4.transform.position) <= 3f)
                 {
@@ -638,8 +612,7 @@ public class PatrolScript : MonoBehaviour
             if (twopatrolmovement == 6)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp3v = new Vector3(pcp3.position.x, pcp3.position.y, pcp3.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp3.transform.position) <= 3f)
                 {
@@ -653,8 +626,7 @@ public class PatrolScript : MonoBehaviour
             if (threepatrolmovement == 1)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                var pcp5v = new Vector3(pcp5.position.x, pcp5.position.y, pcp5.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp5v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp5.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp5.transform.position) <= 3f)
                 {
@@ -664,8 +636,7 @@ public class PatrolScript : MonoBehaviour
             if (threepatrolmovement == 2)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp6v = new Vector3(pcp6.position.x, pcp6.position.y, pcp6.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp6v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp6.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp6.transform.position) <= 3f)
                 {
@@ -680,8 +651,7 @@ public class PatrolScript : MonoBehaviour
             if (threepatrolmovement == 3)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp6bv = new Vector3(pcp6b.position.x, pcp6b.position.y, pcp6b.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp6bv, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp6b.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp6b.transform.position) <= 3f)
                 {
@@ -699,8 +669,7 @@ public class PatrolScript : MonoBehaviour
                 patrolanimator.SetBool("IsIdle", false);
                 patrolfootsteps.SetActive(true);
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp6v = new Vector3(pcp6.position.x, pcp6.position.y, pcp6.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp6v, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp6.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp6.transform.position) <= 3f)
                 {
@@ -715,8 +684,7 @@ public class PatrolScript : MonoBehaviour
             if (threepatrolmovement == 6)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 160f, 0f);
-                var pcp3v = new Vector3(pcp3.position.x, pcp3.position.y, pcp3.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp3.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp3.transform.position) <= 3f)
                 {
@@ -732,8 +700,7 @@ public class PatrolScript : MonoBehaviour
             if (fourpatrolmovement == 1)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp14v = new Vector3(pcp14.position.x, pcp14.position.y, pcp14.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp14v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp14.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp14.transform.position) <= 3f)
                 {
@@ -748,8 +715,7 @@ public class PatrolScript : MonoBehaviour
             if (fourpatrolmovement == 2)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp14bv = new Vector3(pcp14b.position.x, pcp14b.position.y, pcp14b.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp14bv, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp14b.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp14b.transform.position) <= 3f)
                 {
@@ -767,8 +733,7 @@ public class PatrolScript : MonoBehaviour
                 patrolanimator.SetBool("IsIdle", false);
                 patrolfootsteps.SetActive(true);
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp14v = new Vector3(pcp14.position.x, pcp14.position.y, pcp14.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp14v, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp14.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp14.transform.position) <= 3f)
                 {
@@ -783,8 +748,7 @@ public class PatrolScript : MonoBehaviour
             if (fourpatrolmovement == 5)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp13v = new Vector3(pcp13.position.x, pcp13.position.y, pcp13.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp13v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp13.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp13.transform.position) <= 3f)
                 {
@@ -800,8 +764,7 @@ public class PatrolScript : MonoBehaviour
             if (fivepatrolmovement == 1)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp15v = new Vector3(pcp15.position.x, pcp15.position.y, pcp15.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp15v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp15.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp15.transform.position) <= 3f)
                 {
@@ -816,8 +779,7 @@ public class PatrolScript : MonoBehaviour
             if (fivepatrolmovement == 2)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp16v = new Vector3(pcp16.position.x, pcp16.position.y, pcp16.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp16v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp16.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp16.transform.position) <= 3f)
                 {
@@ -827,8 +789,7 @@ public class PatrolScript : MonoBehaviour
             if (fivepatrolmovement == 3)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, -90f, 0f);
-                var pcp16bv = new Vector3(pcp16b.position.x, pcp16b.position.y, pcp16b.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp16bv, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp16b.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp16b.transform.position) <= 3f)
                 {
@@ -846,8 +807,7 @@ public class PatrolScript : MonoBehaviour
                 patrolanimator.SetBool("IsIdle", false);
                 patrolfootsteps.SetActive(true);
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 90f, 0f);
-                var pcp16v = new Vector3(pcp16.position.x, pcp16.position.y, pcp16.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp16v, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp16.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp16.transform.position) <= 3f)
                 {
@@ -862,8 +822,7 @@ public class PatrolScript : MonoBehaviour
             if (fivepatrolmovement == 6)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                var pcp13v = new Vector3(pcp13.position.x, pcp13.position.y, pcp13.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp13v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp13.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp13.transform.position) <= 3f)
                 {
@@ -879,8 +838,7 @@ public class PatrolScript : MonoBehaviour
             if (sixpatrolmovement == 1)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp15v = new Vector3(pcp15.position.x, pcp15.position.y, pcp15.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp15v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp15.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp15.transform.position) <= 3f)
                 {
@@ -890,8 +848,7 @@ public class PatrolScript : MonoBehaviour
             if (sixpatrolmovement == 2)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp17v = new Vector3(pcp17.position.x, pcp17.position.y, pcp17.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp17v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp17.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp17.transform.position) <= 3f)
                 {
@@ -906,8 +863,7 @@ public class PatrolScript : MonoBehaviour
             if (sixpatrolmovement == 3)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 180f, 0f);
-                var pcp17bv = new Vector3(pcp17b.position.x, pcp17b.position.y, pcp17b.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp17bv, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp17b.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp17b.transform.position) <= 3f)
                 {
@@ -925,8 +881,7 @@ public class PatrolScript : MonoBehaviour
                 patrolanimator.SetBool("IsIdle", false);
                 patrolfootsteps.SetActive(true);
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                var pcp17v = new Vector3(pcp17.position.x, pcp17.position.y, pcp17.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp17v, 0.2f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp17.position, 0.2f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp17.transform.position) <= 3f)
                 {
@@ -941,8 +896,7 @@ public class PatrolScript : MonoBehaviour
             if (sixpatrolmovement == 6)
             {
                 patrolp.transform.localRotation = Quaternion.Euler(3f, 0f, 0f);
-                var pcp13v = new Vector3(pcp13.position.x, pcp13.position.y, pcp13.position.z);
-                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp13v, 0.25f);
+                var newPos2v = Vector3.MoveTowards(patrolrb.position, pcp13.position, 0.25f);
                 patrolrb.MovePosition(newPos2v);
                 if (Vector3.Distance(patrolp.transform.position, pcp13.transform.position) <= 3f)
                 {
