@@ -51,11 +51,10 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 180, 0);
 
             //Movement stuff
-            Vector3 ventpoint1 = new Vector3(vcp1.position.x, vcp1.position.y, vcp1.position.z);
             // The movement steps from VentorFront's position, but arrival is measured from
             // VentorParent. Both must stay close together, or a state may never reach its arrival
             // distance.
-            Vector3 newPos1 = Vector3.MoveTowards(VentorFront.position, ventpoint1, 0.2f);
+            Vector3 newPos1 = Vector3.MoveTowards(VentorFront.position, vcp1.position, 0.2f);
             ventorrb.MovePosition(newPos1);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp1.transform.position) <= 1f)
@@ -69,8 +68,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 0, 0);
 
             //Movement stuff
-            Vector3 ventpoint2 = new Vector3(vcp2.position.x, vcp2.position.y, vcp2.position.z);
-            Vector3 newPos2 = Vector3.MoveTowards(VentorFront.position, ventpoint2, 0.2f);
+            Vector3 newPos2 = Vector3.MoveTowards(VentorFront.position, vcp2.position, 0.2f);
             ventorrb.MovePosition(newPos2);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp2.transform.position) <= 1f)
@@ -85,8 +83,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 90, 0);
 
             //Movement stuff
-            Vector3 ventpoint3 = new Vector3(vcp3.position.x, vcp3.position.y, vcp3.position.z);
-            Vector3 newPos3 = Vector3.MoveTowards(VentorFront.position, ventpoint3, 0.2f);
+            Vector3 newPos3 = Vector3.MoveTowards(VentorFront.position, vcp3.position, 0.2f);
             ventorrb.MovePosition(newPos3);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp3.transform.position) <= 1f)
@@ -101,8 +98,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 180, 0);
 
             //Movement stuff
-            Vector3 ventpoint4 = new Vector3(vcp4.position.x, vcp4.position.y, vcp4.position.z);
-            Vector3 newPos4 = Vector3.MoveTowards(VentorFront.position, ventpoint4, 0.2f);
+            Vector3 newPos4 = Vector3.MoveTowards(VentorFront.position, vcp4.position, 0.2f);
             ventorrb.MovePosition(newPos4);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp4.transform.position) <= 1f)
@@ -117,8 +113,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 0, 0);
 
             //Movement stuff
-            Vector3 ventpoint5 = new Vector3(vcp3.position.x, vcp3.position.y, vcp3.position.z);
-            Vector3 newPos5 = Vector3.MoveTowards(VentorFront.position, ventpoint5, 0.2f);
+            Vector3 newPos5 = Vector3.MoveTowards(VentorFront.position, vcp3.position, 0.2f);
             ventorrb.MovePosition(newPos5);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp3.transform.position) <= 1f)
@@ -135,9 +130,8 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(270, 180, 0);
 
             //Movement stuff
-            Vector3 ventpoint6 = new Vector3(vcp5.position.x, vcp5.position.y, vcp5.position.z);
             // This vertical stretch (pitch 270) uses a smaller step and a 0.5 arrival radius.
-            Vector3 newPos6 = Vector3.MoveTowards(VentorFront.position, ventpoint6, 0.05f);
+            Vector3 newPos6 = Vector3.MoveTowards(VentorFront.position, vcp5.position, 0.05f);
             ventorrb.MovePosition(newPos6);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp5.transform.position) <= 0.5f)
@@ -154,8 +148,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 270, 0);
 
             //Movement stuff
-            Vector3 ventpoint7 = new Vector3(vcp6.position.x, vcp6.position.y, vcp6.position.z);
-            Vector3 newPos7 = Vector3.MoveTowards(VentorFront.position, ventpoint7, 0.2f);
+            Vector3 newPos7 = Vector3.MoveTowards(VentorFront.position, vcp6.position, 0.2f);
             ventorrb.MovePosition(newPos7);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp6.transform.position) <= 1f)
@@ -170,8 +163,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 180, 0);
 
             //Movement stuff
-            Vector3 ventpoint8 = new Vector3(vcp7.position.x, vcp7.position.y, vcp7.position.z);
-            Vector3 newPos8 = Vector3.MoveTowards(VentorFront.position, ventpoint8, 0.05f);
+            Vector3 newPos8 = Vector3.MoveTowards(VentorFront.position, vcp7.position, 0.05f);
             ventorrb.MovePosition(newPos8);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp7.transform.position) <= 1f)
@@ -186,8 +178,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 0, 0);
 
             //Movement stuff
-            Vector3 ventpoint9 = new Vector3(vcp6.position.x, vcp6.position.y, vcp6.position.z);
-            Vector3 newPos9 = Vector3.MoveTowards(VentorFront.position, ventpoint9, 0.1f);
+            Vector3 newPos9 = Vector3.MoveTowards(VentorFront.position, vcp6.position, 0.1f);
             ventorrb.MovePosition(newPos9);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp6.transform.position) <= 1f)
@@ -202,8 +193,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 90, 0);
 
             //Movement stuff
-            Vector3 ventpoint10 = new Vector3(vcp5.position.x, vcp5.position.y, vcp5.position.z);
-            Vector3 newPos10 = Vector3.MoveTowards(VentorFront.position, ventpoint10, 0.2f);
+            Vector3 newPos10 = Vector3.MoveTowards(VentorFront.position, vcp5.position, 0.2f);
             ventorrb.MovePosition(newPos10);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp5.transform.position) <= 1f)
@@ -218,8 +208,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 180, 0);
 
             //Movement stuff
-            Vector3 ventpoint11 = new Vector3(vcp8.position.x, vcp8.position.y, vcp8.position.z);
-            Vector3 newPos11 = Vector3.MoveTowards(VentorFront.position, ventpoint11, 0.2f);
+            Vector3 newPos11 = Vector3.MoveTowards(VentorFront.position, vcp8.position, 0.2f);
             ventorrb.MovePosition(newPos11);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp8.transform.position) <= 1f)
@@ -234,8 +223,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 0, 0);
 
             //Movement stuff
-            Vector3 ventpoint12 = new Vector3(vcp5.position.x, vcp5.position.y, vcp5.position.z);
-            Vector3 newPos12 = Vector3.MoveTowards(VentorFront.position, ventpoint12, 0.2f);
+            Vector3 newPos12 = Vector3.MoveTowards(VentorFront.position, vcp5.position, 0.2f);
             ventorrb.MovePosition(newPos12);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp5.transform.position) <= 1f)
@@ -250,8 +238,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(90, 0, 0);
 
             //Movement stuff
-            Vector3 ventpoint13 = new Vector3(vcp3.position.x, vcp3.position.y, vcp3.position.z);
-            Vector3 newPos13 = Vector3.MoveTowards(VentorFront.position, ventpoint13, 0.1f);
+            Vector3 newPos13 = Vector3.MoveTowards(VentorFront.position, vcp3.position, 0.1f);
             ventorrb.MovePosition(newPos13);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp3.transform.position) <= 1f)
@@ -266,8 +253,7 @@ public class Ventor : MonoBehaviour
             VentorParent.transform.localRotation = Quaternion.Euler(3, 270, 0);
 
             //Movement stuff
-            Vector3 ventpoint14 = new Vector3(vcp2.position.x, vcp2.position.y, vcp2.position.z);
-            Vector3 newPos14 = Vector3.MoveTowards(VentorFront.position, ventpoint14, 0.2f);
+            Vector3 newPos14 = Vector3.MoveTowards(VentorFront.position, vcp2.position, 0.2f);
             ventorrb.MovePosition(newPos14);
 
             if (Vector3.Distance(VentorParent.transform.position, vcp2.transform.position) <= 1f)
